@@ -117,10 +117,6 @@ namespace SmartMouseController
 
 		private void OK_Click(object sender, RoutedEventArgs e)
 		{
-			// This flag is set before validation, so it stays true even when a message box returns
-			// without closing.
-			bCommitOK = true;
-
 			if (comboBox.SelectedIndex < 0)  //此情况在正常情况下不会出现
 			{
 				MessageBox.Show(mainWindow.FindResource("err_req_must_control") as string);
@@ -139,6 +135,9 @@ namespace SmartMouseController
 				case 1: CombinationKeyVal1 = Key.LeftShift; break;
 				case 2: CombinationKeyVal1 = Key.LeftCtrl; break;
 			}
+			// Set only once validation has passed, so a rejected entry followed by Cancel commits
+			// nothing.
+			bCommitOK = true;
 			Close();
 		}
 	}

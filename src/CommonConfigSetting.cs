@@ -22,6 +22,14 @@ namespace SmartMouseController
             LedColorDataSource = new List<ColorSourceItem>();
             DPIColorDataSource = new List<ColorSourceItem>();
             arryFunction_Panels = Array.CreateInstance(typeof(string), 4);
+            // One entry per key control on the key page, Ids "1" to "15".
+            SelectKey = new List<MenuObj>();
+            for (int i = 1; i <= 15; i++)
+            {
+                MenuObj keyObj = new MenuObj();
+                keyObj.Id = i.ToString();
+                SelectKey.Add(keyObj);
+            }
             // The cast requires the application's main window to already be a MainWindow when this
             // object is created. Otherwise construction throws.
             mainWindow = (MainWindow)Application.Current.MainWindow;
@@ -414,6 +422,9 @@ namespace SmartMouseController
                             item.CombinationKeyVal2 = (Key)strToInt(child.GetAttribute("CombinationKeyVal2"));
                             item.CombinationKeyVal3 = (Key)strToInt(child.GetAttribute("CombinationKeyVal3"));
 
+                            item.MacroEndIndex = child.GetAttribute("MacroEndIndex");
+                            item.WebHome = child.GetAttribute("WebHome");
+
                             ReadKeys(child, item, item.items);
 
                             index++;
@@ -587,6 +598,15 @@ namespace SmartMouseController
             catch (Exception e)
             {
             }
+        }
+
+        /// <summary>
+        /// Assigns an action to mouse key iIndex, counting from 1, and shows it on the key page.
+        /// </summary>
+        public void SetKeyValue(int iIndex, KeyItem item)
+        {
+            SelectKey[iIndex - 1].keyItem = item;
+            mainWindow.KeySettingControl.RefreshControl();
         }
 
 	    /// <summary>
@@ -1203,6 +1223,16 @@ namespace SmartMouseController
         }
 
         public int Report_Rate
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// The action assigned to each key control for this session; keyItem is null until one is
+        /// assigned.
+        /// </summary>
+        public List<MenuObj> SelectKey
         {
             get;
             set;

@@ -139,8 +139,8 @@ namespace SmartMouseController
             // Tag holds the 1-based key number from XAML, while SelectKey is 0-based. For example,
             // Tag "3" reads SelectKey[2].
             Int32 iIndex = this.mainWindow.commonConfigSetting.strToInt(((Button)sender).Tag.ToString());
-            // Indexes that are not below SelectKey.Count do nothing.
-            if (iIndex < this.mainWindow.GetCurrentConfig().SelectKey.Count)
+            // Indexes above SelectKey.Count do nothing.
+            if (iIndex <= this.mainWindow.GetCurrentConfig().SelectKey.Count)
             {
                 item = this.mainWindow.GetCurrentConfig().SelectKey[iIndex - 1].keyItem;
                 if (item != null)
@@ -191,12 +191,15 @@ namespace SmartMouseController
                             dlg.SetAllControlFontFamily((string)this.mainWindow.cmbLanguages.SelectedValue); 
 
                             dlg.ShowDialog();
-                            // The combination values are copied back however the dialog was
-                            // closed.
-                            item.CombinationKeyVal1 = dlg.CombinationKeyVal1;
-                            item.CombinationKeyVal2 = dlg.CombinationKeyVal2;
-                            item.CombinationKeyVal3 = dlg.CombinationKeyVal3;
-                            cmd.Content = item.Caption2;
+                            // The combination values are copied back only when the dialog
+                            // reports a commit, so cancelling keeps the old keys.
+                            if (dlg.bCommitOK)
+                            {
+                                item.CombinationKeyVal1 = dlg.CombinationKeyVal1;
+                                item.CombinationKeyVal2 = dlg.CombinationKeyVal2;
+                                item.CombinationKeyVal3 = dlg.CombinationKeyVal3;
+                                cmd.Content = item.Caption2;
+                            }
                         }
                         else if (item.Type == "web_home_page")
                         {
@@ -249,7 +252,7 @@ namespace SmartMouseController
         {
             KeyItem item = null;
             // When iIndex is out of range, item stays null, which hides the KeySet button below.
-            if (iIndex < this.mainWindow.GetCurrentConfig().SelectKey.Count)
+            if (iIndex <= this.mainWindow.GetCurrentConfig().SelectKey.Count)
             {
                 item = this.mainWindow.GetCurrentConfig().SelectKey[iIndex - 1].keyItem;
             }
@@ -257,6 +260,8 @@ namespace SmartMouseController
             Button ButtonCtrl0 = (Button)this.FindName(strCmdName);
             if (ButtonCtrl0 != null)
             {
+                if (item != null)
+                    ButtonCtrl0.Content = item.Caption2;
                 // Hidden rather than Collapsed keeps the grid cell, so the remaining keys do not
                 // shift position.
                 ButtonCtrl0.Visibility = bEnable ? System.Windows.Visibility.Visible : System.Windows.Visibility.Hidden;           
