@@ -175,9 +175,10 @@ namespace SmartMouseController
         }
 
         /// <summary>
-        /// Any exception stops the rest of the reads without reporting an error. Values read before
+        /// Any exception stops the rest of the reads and is shown to the user. Values read before
         /// the failure keep their new contents, and later ones keep their previous contents.
-        /// ConfigFile is set only after the document parses.
+        /// ConfigFile is set only after every value is read, so a failed load is never saved over
+        /// the file.
         /// </summary>
         public void LoadConfig(string strConfigFile)
         {
@@ -186,7 +187,6 @@ namespace SmartMouseController
             doc.XmlResolver = null;
             try { 
                 doc.Load(strConfigFile);
-                ConfigFile = strConfigFile;
 
                 ReadKeys((XmlElement)doc.SelectSingleNode("/UserConfig/Keys"), null, Keys);
 
@@ -283,10 +283,11 @@ namespace SmartMouseController
                 MouseX2 = ReadXMLIntValue((XmlElement)doc.SelectSingleNode("/UserConfig/MouseX2"));
                 MouseY1 = ReadXMLIntValue((XmlElement)doc.SelectSingleNode("/UserConfig/MouseY1"));
                 MouseY2 = ReadXMLIntValue((XmlElement)doc.SelectSingleNode("/UserConfig/MouseY2"));
+                ConfigFile = strConfigFile;
             }
             catch (Exception e)
             {
-
+                MessageBox.Show(e.Message);
             }
         }
 
@@ -339,8 +340,8 @@ namespace SmartMouseController
 
          /// <summary>
          /// The list is cleared only when the element exists, so a missing element leaves the
-         /// current colours in place. A bad colour value stops the loop and keeps the entries added
-         /// before it.
+         /// current colours in place. A bad colour value stops the loop and is passed on, so
+         /// LoadConfig ends the load.
          /// </summary>
          public void ReadColorSetting(XmlElement root, List<ColorSourceItem> items)
         {
@@ -362,6 +363,7 @@ namespace SmartMouseController
                      }
                      catch(Exception e)
                      {
+                         throw;
                      }
 
                  }
@@ -376,9 +378,8 @@ namespace SmartMouseController
         {
             if(root != null)
             {
-                // An exception stops reading the remaining siblings at this level only. Each
-                // nested call has its own catch, so a failure deep in the tree does not end the
-                // parent's loop.
+                // An exception stops reading and is passed on up to LoadConfig, which ends the load,
+                // so a half-read tree is never saved over the file.
                 items.Clear();
                 if (root.HasChildNodes)
                 {
@@ -397,8 +398,7 @@ namespace SmartMouseController
                             
                             string strIndex = child.GetAttribute("FunctionIndex");
                             // Without a FunctionIndex attribute, the index is the item's position
-                            // among its siblings, counting from 0. WriteKeys does not write this
-                            // attribute, so after a save and reload every item uses its position.
+                            // among its siblings, counting from 0.
                             if (strIndex.Length <= 0)
                             {
                                 item.FunctionIndex = index;
@@ -433,6 +433,7 @@ namespace SmartMouseController
                     }
                     catch (Exception e)
                     {
+                        throw;
                     }
 
                 }
@@ -481,9 +482,9 @@ namespace SmartMouseController
         }
 
         /// <summary>
-        /// The existing file is loaded first. If it is missing or unparsable, Load throws and
-        /// nothing is saved. The document is then cleared and rebuilt from scratch, so any element
-        /// not written below is lost from the file.
+        /// The existing file is loaded first. If it is missing or unparsable, Load throws, nothing
+        /// is saved and the error is shown. The document is then cleared and rebuilt from scratch,
+        /// so any element not written below is lost from the file.
         /// </summary>
         public void SaveConfig()
         {
@@ -597,6 +598,7 @@ namespace SmartMouseController
             }
             catch (Exception e)
             {
+                MessageBox.Show(e.Message);
             }
         }
 
@@ -665,6 +667,7 @@ namespace SmartMouseController
                     xmlitem.SetAttribute("Name", item.Name);
                     xmlitem.SetAttribute("Type", item.Type);
                     xmlitem.SetAttribute("Value", item.Value);
+                    xmlitem.SetAttribute("FunctionIndex", item.FunctionIndex.ToString());
                     xmlitem.SetAttribute("DelayTime", item.DelayTime);
                     xmlitem.SetAttribute("CycleCount", item.CycleCount);
                     xmlitem.SetAttribute("isDown", item.isDown?"1":"0");
@@ -708,6 +711,7 @@ namespace SmartMouseController
                         item.SetAttribute("Name", child.Name);
                         item.SetAttribute("Type", child.Type);
                         item.SetAttribute("Value", child.Value);
+                        item.SetAttribute("FunctionIndex", child.FunctionIndex.ToString());
                         item.SetAttribute("DelayTime", child.DelayTime);
                         item.SetAttribute("CycleCount", child.CycleCount);
                         item.SetAttribute("isDown", child.isDown ? "1" : "0");

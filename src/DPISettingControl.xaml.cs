@@ -294,7 +294,12 @@ namespace SmartMouseController
             // Each palette entry is named by its position in DPIColorDataSource, so the third
             // entry is "Color2".
             for (int i = 0; i < mainWindow.commonConfigSetting.DPIColorDataSource.Count; i++)
+            {
                 colorPicker1.StandardColors.Add(new Xceed.Wpf.Toolkit.ColorItem(mainWindow.commonConfigSetting.DPIColorDataSource[i].Color, "Color" + i.ToString()));
+                colorPicker2.StandardColors.Add(new Xceed.Wpf.Toolkit.ColorItem(mainWindow.commonConfigSetting.DPIColorDataSource[i].Color, "Color" + i.ToString()));
+                colorPicker3.StandardColors.Add(new Xceed.Wpf.Toolkit.ColorItem(mainWindow.commonConfigSetting.DPIColorDataSource[i].Color, "Color" + i.ToString()));
+                colorPicker4.StandardColors.Add(new Xceed.Wpf.Toolkit.ColorItem(mainWindow.commonConfigSetting.DPIColorDataSource[i].Color, "Color" + i.ToString()));
+            }
             colorPicker1.SelectedColor = mainWindow.commonConfigSetting.DPI1CurrentColor;
             colorPicker2.SelectedColor = mainWindow.commonConfigSetting.DPI2CurrentColor;
             colorPicker3.SelectedColor = mainWindow.commonConfigSetting.DPI3CurrentColor;
