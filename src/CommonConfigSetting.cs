@@ -500,11 +500,11 @@ namespace SmartMouseController
 
                 // Element order here differs from LoadConfig. That is harmless because loading
                 // selects each element by path.
-                root = (XmlElement)doc.CreateElement("UserConfig");
+                root = doc.CreateElement("UserConfig");
 
                 WriteXMLStringValue(doc, root, "AppName", AppName);
 
-                childRoot = (XmlElement)doc.CreateElement("Function_Panels");
+                childRoot = doc.CreateElement("Function_Panels");
                 for (int i = 0; i < arryFunction_Panels.Length; i++)
                 {
                     WriteXMLStringValue(doc, childRoot, "Panel", (string)arryFunction_Panels.GetValue(i));
@@ -539,13 +539,13 @@ namespace SmartMouseController
                 WriteXMLIntValue(doc, root, "MouseY1", MouseY1);
                 WriteXMLIntValue(doc, root, "MouseY2", MouseY2);
 
-                childRoot = (XmlElement)doc.CreateElement("LedColors");
+                childRoot = doc.CreateElement("LedColors");
                 WriteColorSetting(doc, childRoot, LedColorDataSource);
                 root.AppendChild(childRoot);
                 WriteXMLIntValue(doc, root, "LedSelectedColor", LedCurrentColorIndex);
 
 
-                childRoot = (XmlElement)doc.CreateElement("DPIColors");
+                childRoot = doc.CreateElement("DPIColors");
                 WriteColorSetting(doc, childRoot, DPIColorDataSource);
                 root.AppendChild(childRoot);
                 // Colors are written with Color.ToString, which gives an ARGB hex string such as
@@ -582,11 +582,11 @@ namespace SmartMouseController
                 WriteXMLIntValue(doc, root, "DPI5Value", DPI5Value);
                 WriteXMLIntValue(doc, root, "DPI6Value", DPI6Value);
 
-                childRoot = (XmlElement)doc.CreateElement("Keys");
+                childRoot = doc.CreateElement("Keys");
                 WriteKeys(doc, childRoot, Keys);
                 root.AppendChild(childRoot);
 
-                childRoot = (XmlElement)doc.CreateElement("MacroSettingKeys");
+                childRoot = doc.CreateElement("MacroSettingKeys");
                 WriteKeys(doc, childRoot, MacroSettingKeys);
                 root.AppendChild(childRoot);
 
@@ -678,7 +678,7 @@ namespace SmartMouseController
                     xmlitem.SetAttribute("CombinationKeyVal2", ((int)item.CombinationKeyVal2).ToString());
                     xmlitem.SetAttribute("CombinationKeyVal3", ((int)item.CombinationKeyVal3).ToString());
 
-                    xmlitem.SetAttribute("MacroEndIndex", item.MacroEndIndex.ToString());
+                    xmlitem.SetAttribute("MacroEndIndex", item.MacroEndIndex);
 
                     xmlitem.SetAttribute("WebHome", item.WebHome);
 
@@ -722,7 +722,7 @@ namespace SmartMouseController
                         item.SetAttribute("CombinationKeyVal2", ((int)child.CombinationKeyVal2).ToString());
                         item.SetAttribute("CombinationKeyVal3", ((int)child.CombinationKeyVal3).ToString());
 
-                        item.SetAttribute("MacroEndIndex", child.MacroEndIndex.ToString());
+                        item.SetAttribute("MacroEndIndex", child.MacroEndIndex);
 
                         item.SetAttribute("WebHome", child.WebHome);
 

@@ -156,7 +156,6 @@ namespace SmartMouseController
                         // whether this button is visible at all.
                         if (item.Type == "macro")
                         {
-                            Button ctl = (Button)sender;                  
                             MacroSettingWindow MacroSettingDlg = new MacroSettingWindow(this.mainWindow.commonConfigSetting.strToInt(item.MacroEndIndex));
                             MacroSettingDlg.SetAllControlFontFamily((string)this.mainWindow.cmbLanguages.SelectedValue); 
                             MacroSettingDlg.ShowDialog();
@@ -166,7 +165,6 @@ namespace SmartMouseController
                         else if (item.Type == "single_key")
                         {
 
-                            Button ctl = (Button)sender;
                             
                             SingleKeySettingWindow SingleKeySettingDlg = new
                                     SingleKeySettingWindow(item.SingleKeyVal); 
@@ -183,7 +181,6 @@ namespace SmartMouseController
 
                         else if (item.Type == "combination_key")
                         {
-                            Button ctl = (Button)sender;                   
                             CombinationKeySettingWindow dlg = new 
                                 CombinationKeySettingWindow(item.CombinationKeyVal1,item.CombinationKeyVal2,item.CombinationKeyVal3); 
                             
@@ -203,7 +200,6 @@ namespace SmartMouseController
                         }
                         else if (item.Type == "web_home_page")
                         {
-                            Button ctl = (Button)sender;
                             WebSettingWindow WebSettingDlg = new WebSettingWindow(item.WebHome);
                             WebSettingDlg.ShowDialog();
                             // The home page is copied back however the dialog was closed.
