@@ -53,7 +53,7 @@ namespace SmartMouseController
                 return;
             // The previous mode is read before it is overwritten. The comparison below relies on
             // it to decide whether to keep or reset param and effect.
-            int lastIndex1 = mainWindow.commonConfigSetting.DPIModeValue;
+            int lastModeIndex = mainWindow.commonConfigSetting.DPIModeValue;
             mainWindow.commonConfigSetting.DPIModeValue = Mode_comboBox.SelectedIndex;
             RefreshDPIMode(mainWindow.commonConfigSetting.DPIModeValue);
 
@@ -67,7 +67,7 @@ namespace SmartMouseController
             // This branch is taken when the selection lands back on the stored mode, for example
             // during RefreshControl. It keeps the saved param and effect instead of resetting them
             // to 0.
-            if (lastIndex1 == Mode_comboBox.SelectedIndex)
+            if (lastModeIndex == Mode_comboBox.SelectedIndex)
             {
                 Param_comboBox.SelectedIndex = mainWindow.commonConfigSetting.DPIParamValue;
                 Effect_comboBox.SelectedIndex = mainWindow.commonConfigSetting.DPIEffectValue;
